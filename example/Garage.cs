@@ -2,6 +2,7 @@
 // would, wakes and starts it, then clicks the WheelChanger button named on each line of input.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -42,9 +43,10 @@ public static class Garage
         Console.WriteLine(Show(changer));
         for (string line; (line = Console.ReadLine()) != null;)
         {
-            if (line.EndsWith("Button") && typeof(WheelChanger).GetMethod(line) != null)
+            MethodInfo button = typeof(WheelChanger).GetMethod(line);
+            if (line.EndsWith("Button") && button != null)
             {
-                typeof(WheelChanger).GetMethod(line).Invoke(changer, null);
+                button.Invoke(changer, null);
                 Console.WriteLine(Show(changer));
             }
             else
