@@ -135,8 +135,7 @@ public class WheelChanger : MonoBehaviour
         AudioManager.instance.Play("Button");
         Debug.Log(wheelIndex);
         // Buying only works on an unowned wheel the player can afford. It also selects that wheel,
-        // and the reduced coin total is saved. For example, 100 coins minus a price of 30 leaves
-        // 70.
+        // and the reduced coin total is saved.
         if (OwnedWheels[wheelIndex] == 0 && sm.totalCoins >= wheelsPrice[wheelIndex])
         {
             OwnedWheels[wheelIndex] = 1;       
